@@ -37,7 +37,7 @@ public class AudioControl : MonoBehaviour {
                 if (snd.clip.Length > 0 )
                  clip = snd.clip[Random.Range(0, snd.clip.Length)];
 
-				if(snd.lastTimePlayed==-1 || snd.lastTimePlayed+snd.MinTimeBetweenCall >= Time.time)
+				if(snd.lastTimePlayed==-1 || snd.lastTimePlayed+snd.MinTimeBetweenCall <= Time.time)
 				{
 					// -1 marks a sound never played, and on first play it is backdated by
 					// MinTimeBetweenCall.
@@ -71,7 +71,7 @@ public class AudioControl : MonoBehaviour {
                 if (snd.clip.Length > 0 )
                   clip = snd.clip[Random.Range(0, snd.clip.Length)];
 
-                if (snd.lastTimePlayed == -1 || snd.lastTimePlayed + snd.MinTimeBetweenCall >= Time.time)
+                if (snd.lastTimePlayed == -1 || snd.lastTimePlayed + snd.MinTimeBetweenCall <= Time.time)
                 {
                     if (snd.lastTimePlayed == -1)
                         snd.lastTimePlayed = Time.time - snd.MinTimeBetweenCall;
@@ -87,6 +87,7 @@ public class AudioControl : MonoBehaviour {
                     source.volume=snd.volume;
                     source.Play();
 
+                    snd.lastTimePlayed = Time.time;
                 }
             }
         }

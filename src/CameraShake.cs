@@ -20,7 +20,7 @@ public class CameraShake : MonoBehaviour
     {
         if (camTransform == null)
         {
-            print(camTransform.name);
+            camTransform = transform;
         }
     }
 

@@ -43,9 +43,17 @@ public class CutSceneManager : MonoBehaviour {
 			
 			cutSceneIndex ++;
 			if (cutSceneIndex >= cutScenes.Length)
+			{
+				// After the last one, back to the main camera and into play, as CutSceneController ends.
+				GamePlay.ins.iCamSwitchOn(cutSceneCam);
+				GamePlay.ins.StartGame();
+				enabled = false;
 				return;
+			}
 
 			t = cutScenes[cutSceneIndex].time;
+			cutSceneCam.transform.position = cutScenes[cutSceneIndex].startPos.position;
+			cutSceneCam.transform.rotation = cutScenes[cutSceneIndex].startPos.rotation;
 		}
 	}
 }

@@ -33,5 +33,7 @@ public class GameController : MonoBehaviour
 
     private void AssignOjects()
     {
+        AiFriend = Ally.GetComponent<AIfriendC>();
+        AllyHealthBar = Ally.GetComponent<HealthBar1>();
     }
 }

@@ -401,15 +401,14 @@ public class GamePlay : MonoBehaviour
     }
     public void SavePrefs()
     {
-        // Rotation is stored as the raw quaternion x, y and z, matching what GetLastPos reads
-        // back.
+        // Rotation is stored as Euler angles, matching what GetLastPos reads back.
         float x, y, z, Xr, Yr, Zr;
         x = players[pId].transform.position.x;
         y = players[pId].transform.position.y;
         z = players[pId].transform.position.z;
-        Xr = players[pId].transform.rotation.x;
-        Yr = players[pId].transform.rotation.y;
-        Zr = players[pId].transform.rotation.z;
+        Xr = players[pId].transform.eulerAngles.x;
+        Yr = players[pId].transform.eulerAngles.y;
+        Zr = players[pId].transform.eulerAngles.z;
         PlayerPrefs.SetFloat("PosX", x);
         PlayerPrefs.SetFloat("PosY", y);
         PlayerPrefs.SetFloat("PosZ", z);
@@ -434,9 +433,9 @@ public class GamePlay : MonoBehaviour
         lastPos.x = PlayerPrefs.GetFloat("PosX", 7.69f);
         lastPos.y = PlayerPrefs.GetFloat("PosY", -0.2f);
         lastPos.z = PlayerPrefs.GetFloat("PosZ", -90.63f);
-        lastRot.x = PlayerPrefs.GetFloat("RotX", 0);
-        lastRot.y = PlayerPrefs.GetFloat("RotY", 40.321f);
-        lastRot.z = PlayerPrefs.GetFloat("RotZ", 0);
+        lastRot = Quaternion.Euler(PlayerPrefs.GetFloat("RotX", 0),
+        PlayerPrefs.GetFloat("RotY", 40.321f),
+        PlayerPrefs.GetFloat("RotZ", 0));
     }
 
     // Level UP

@@ -116,6 +116,12 @@ public class InAppPurchase : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        // The event is static, so a shop that is gone must not be paid again.
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= onRewardedVideoCompleted;
+    }
+
     public void PlaySound()
     {
         GlobalAudioPlayer.audioPlayer.playSFX("ButtonSound");

@@ -77,7 +77,7 @@ public class MainMenu : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// for exit window
-		if(CF2Input.GetKey(KeyCode.Escape) && CF2Input.GetKeyUp(KeyCode.Escape))
+		if(CF2Input.GetKeyUp(KeyCode.Escape))
 		{
 			ExitWindow();
 		}

@@ -108,9 +108,14 @@ public class inappurchase : MonoBehaviour
     }
     public void watchVideo()
     {
+        // As InAppPurchase does, the completed rewarded video pays through ifVideoWatched.
+        ConsoliAds.onRewardedVideoAdCompletedEvent += ifVideoWatched;
+        ConsoliAds.Instance.LoadRewarded(3);
+        ConsoliAds.Instance.ShowRewardedVideo(3);
     }
     void ifVideoWatched()
     {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= ifVideoWatched;
         buyy.SetActive(true);
         playbtn.SetActive(false);
         watchVideoPanel.SetActive(false);

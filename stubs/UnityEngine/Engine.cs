@@ -33,6 +33,7 @@ namespace UnityEngine
         /// <summary>A fresh world: no scenes, objects, prefs or input; time at zero.</summary>
         public static void Reset()
         {
+            foreach (var g in scene.Where(g => g.transform.parentT == null).ToList()) DoDestroy(g);
             scene.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             scenes.Clear(); asyncLoads.Clear(); Log.Clear(); Physics.contacts.Clear();
             pendingScene = activeScene = -1; frame = 0; fixedAccum = 0; laying = cloning = false; QuitRequested = false;
@@ -43,7 +44,15 @@ namespace UnityEngine
         public static void AddScene(string name, Action layout) { scenes.Add((name, layout)); }
         public static string ActiveSceneName { get { return activeScene < 0 ? "" : scenes[activeScene].name; } }
         internal static int ActiveSceneIndex { get { return activeScene; } }
-        internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.name == name); }
+        public static int SceneIndex(string name) { return scenes.FindIndex(s => s.name == name); }
+        /// <summary>A scene object by name, active or not.</summary>
+        public static GameObject FindAny(string name) { return scene.FirstOrDefault(g => g.name == name); }
+
+        /// <summary>As Unity does, a script's exception is logged and play goes on.</summary>
+        public static void Report(Exception e, string where)
+        {
+            Debug.LogError("Exception " + e.GetType().Name + ": " + e.Message + " (" + where + ")" + Environment.NewLine + e.StackTrace?.Split('\n')[0]);
+        }
         internal static void RequestLoad(int index) { if (index >= 0 && index < scenes.Count) pendingScene = index; else Debug.LogError("Scene " + index + " is not in the build"); }
 
         /// <summary>Loads a scene at once (the host's first scene).</summary>
@@ -104,7 +113,7 @@ namespace UnityEngine
             }
             if (m == null) return null;
             try { return m.Invoke(b, m.GetParameters().Length == 0 ? null : args); }
-            catch (TargetInvocationException ex) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); return null; }
+            catch (TargetInvocationException ex) { Report(ex.InnerException, b.GetType().Name + "." + message); return null; }
         }
 
         internal static void SendToObject(GameObject go, string message, object arg)
