@@ -73,8 +73,8 @@ public static partial class Scenes
         Wire(game.EventGameResume, Off(game.pnlPause));
         Wire(game.EventGameOver, On(game.pnlFailed), Off(game.pnlMain), Off(game.Controls));
         Wire(game.EventLevelUp, On(game.pnlLevelUp), Off(game.pnlMain), Off(game.Controls), () => game.txt_total.text = PlayerPrefs.GetInt("TotalScore").ToString());
-        Wire(game.EventHideGUI, Off(game.pnlMain), Off(game.Controls), Off(game.map));
-        Wire(game.EventShowGUI, On(game.pnlMain), On(game.Controls), On(game.map));
+        Wire(game.EventHideGUI, Off(game.pnlMain), Off(game.Controls));
+        Wire(game.EventShowGUI, On(game.pnlMain), On(game.Controls));
         Wire(game.EventCompleted, On(completed));
 
         // Spawning

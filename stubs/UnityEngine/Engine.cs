@@ -207,7 +207,10 @@ namespace UnityEngine
             while (co.stack.Count > 0)
             {
                 var top = co.stack.Peek();
-                if (!top.MoveNext()) { co.stack.Pop(); continue; }
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Report(e, co.owner.GetType().Name + " coroutine"); co.done = true; return; }
+                if (!more) { co.stack.Pop(); continue; }
                 var cur = top.Current;
                 if (cur is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.waiting = cur;
