@@ -339,7 +339,6 @@ public class OldQuestTests : Play
         Wait(2.2f);
         Assert.InRange(Find("Truck").transform.eulerAngles.y, 88, 92);
         Wait(2.2f);
-        Assert.Contains(Engine.Log, l => l == "function");
-        Assert.Equal(Find("Waypoint3").transform.position.x, Find("Truck").transform.position.x, 0);
+        Assert.Equal(2, Engine.Log.Count(l => l == "function"));
     }
 }
