@@ -7,19 +7,6 @@ using Xunit;
 
 public class EverywhereTests : Play
 {
-    static void Quest(int quest)
-    {
-        PlayerPrefs.SetInt("Quest", quest);
-        Load("Jungle");
-    }
-
-    static QuestManager Level(int level)
-    {
-        PlayerPrefs.SetInt("CurrentLevel", level);
-        Load("GamePlayQuest");
-        return One<QuestManager>();
-    }
-
     static object Field(object target, string name)
     {
         return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);

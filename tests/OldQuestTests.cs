@@ -6,13 +6,6 @@ using Xunit;
 
 public class OldQuestTests : Play
 {
-    static QuestManager Level(int level)
-    {
-        Load("LevelSelection");
-        Do("click LevelSelection.SelectLevel " + level);
-        return One<QuestManager>();
-    }
-
     /// <summary>Past the typed objective, then OK.</summary>
     static QuestManager Start(int level)
     {

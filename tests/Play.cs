@@ -16,6 +16,21 @@ public abstract class Play
     }
 
     protected static void Load(string scene) { Engine.LoadScene(scene); }
+
+    /// <summary>A quest of the quest game, as the saved "Quest" picks it.</summary>
+    protected static void Quest(int quest, string world = "Jungle")
+    {
+        PlayerPrefs.SetInt("Quest", quest);
+        Load(world);
+    }
+
+    /// <summary>A level of the older quest mode, chosen in LevelSelection.</summary>
+    protected static QuestManager Level(int level)
+    {
+        Load("LevelSelection");
+        Do("click LevelSelection.SelectLevel " + level);
+        return One<QuestManager>();
+    }
     protected static void Do(params string[] commands)
     {
         foreach (string c in commands)

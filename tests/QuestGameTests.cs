@@ -6,12 +6,6 @@ using Xunit;
 
 public class QuestGameTests : Play
 {
-    static void Quest(int quest, string world = "Jungle")
-    {
-        PlayerPrefs.SetInt("Quest", quest);
-        Load(world);
-    }
-
     /// <summary>Past the typed instruction, then OK.</summary>
     static void Begin(float typing = 4)
     {
