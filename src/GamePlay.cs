@@ -433,9 +433,7 @@ public class GamePlay : MonoBehaviour
         lastPos.x = PlayerPrefs.GetFloat("PosX", 7.69f);
         lastPos.y = PlayerPrefs.GetFloat("PosY", -0.2f);
         lastPos.z = PlayerPrefs.GetFloat("PosZ", -90.63f);
-        lastRot = Quaternion.Euler(PlayerPrefs.GetFloat("RotX", 0),
-        PlayerPrefs.GetFloat("RotY", 40.321f),
-        PlayerPrefs.GetFloat("RotZ", 0));
+        lastRot = Quaternion.Euler(PlayerPrefs.GetFloat("RotX", 0), PlayerPrefs.GetFloat("RotY", 40.321f), PlayerPrefs.GetFloat("RotZ", 0));
     }
 
     // Level UP
