@@ -108,7 +108,8 @@ namespace UnityEngine
             if (!methods.TryGetValue(key, out var m))
             {
                 for (var t = b.GetType(); t != null && m == null; t = t.BaseType)
-                    m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                    m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .Where(x => x.Name == message).OrderBy(x => x.GetParameters().Length).FirstOrDefault();
                 methods[key] = m;
             }
             if (m == null) return null;
@@ -148,7 +149,7 @@ namespace UnityEngine
         internal static void ActiveChanged(GameObject go, bool before)
         {
             if (!go.inScene || laying || cloning || go.activeInHierarchy == before) return;
-            var nodes = Tree(go).Where(g => g.activeSelfFlag || g == go).ToList();
+            var nodes = ActiveBelow(go).ToList();
             if (go.activeInHierarchy)
             {
                 foreach (var g in nodes)
@@ -179,6 +180,14 @@ namespace UnityEngine
                 foreach (var g in Tree(child.gameObject)) yield return g;
         }
         internal static List<GameObject> Scene() { return scene; }
+        /// <summary>The object and the descendants whose own flags and parents' flags below it are all on.</summary>
+        static IEnumerable<GameObject> ActiveBelow(GameObject go)
+        {
+            yield return go;
+            foreach (var child in go.transform.children.ToList())
+                if (child.gameObject.activeSelfFlag)
+                    foreach (var g in ActiveBelow(child.gameObject)) yield return g;
+        }
         internal static IEnumerable<Component> FindAll(Type type)
         {
             return scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.Where(c => type.IsInstanceOfType(c) && !c.destroyed)).ToList();
