@@ -45,6 +45,9 @@ public class MenuTests : Play
         Do("click MainMenu.ExitNo");
         Assert.True(Active("MainPanel"));
         Assert.False(Active("ExitPanel"));
+        Do("key Escape", "click MainMenu.RateNow");
+        Assert.True(Active("MainPanel"));
+        Assert.False(Active("RatePanel"));
         Do("click MainMenu.Exityes");
         Assert.True(Engine.QuitRequested);
     }
@@ -162,6 +165,9 @@ public class MenuTests : Play
         Assert.True(Active("PlayTextureButton"));
         Wait(0.1f);
         Assert.Equal(2, PlayerPrefs.GetInt("setTexture"));
+        Do("click inappurchase.close");
+        Assert.True(Active("BuyTextureButton"));
+        Assert.False(Active("PlayTextureButton"));
         Do("click inappurchase.GoToLevelSelection");
         Assert.Equal("LevelSelection", Engine.ActiveSceneName);
     }

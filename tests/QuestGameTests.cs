@@ -75,6 +75,16 @@ public class QuestGameTests : Play
     }
 
     [Fact]
+    public void AfterTheTutorialTheFirstQuestStartsAtThePositionPoint()
+    {
+        PlayerPrefs.SetInt("Tutorial", 1);
+        Quest(0);
+        Assert.Equal(new Vector3(5, 0, 5), Find("Fawn").transform.position);
+        Assert.True(Find("TutorialItem").activeSelf);
+        Assert.False(Find("Tutorial").activeSelf);
+    }
+
+    [Fact]
     public void QuestWithoutInstructionShowsTheControls()
     {
         Quest(10);
