@@ -250,7 +250,6 @@ namespace UnityEngine
         internal static void StopCoroutines(MonoBehaviour b) { foreach (var co in coroutines) if (co.owner == (object)b) co.done = true; }
 
         internal static void Invoke(MonoBehaviour b, string method, float time, float repeat) { invokes.Add((b, method, Time.time + time, repeat)); }
-        internal static void CancelInvoke(MonoBehaviour b) { invokes.RemoveAll(i => i.b == (object)b); }
 
         static void RunInvokes()
         {

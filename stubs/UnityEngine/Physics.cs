@@ -36,8 +36,6 @@ namespace UnityEngine
         internal override Vector3 Size { get { return new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2); } }
         internal override Vector3 Center { get { return center; } }
     }
-    public class MeshCollider : Collider { }
-    public class TerrainCollider : Collider { }
 
     public class CharacterController : Collider
     {
@@ -45,22 +43,17 @@ namespace UnityEngine
         public Vector3 center;
         internal override Vector3 Size { get { return new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2); } }
         internal override Vector3 Center { get { return center; } }
-        public bool isGrounded;
 
         /// <summary>Moves and sends OnControllerColliderHit for each solid collider it then touches.</summary>
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
             transform.position += motion;
-            isGrounded = false;
             foreach (var other in Physics.Colliders().Where(c => c != this && !c.isTrigger && c.gameObject != gameObject && bounds.Intersects(c.bounds)).ToList())
             {
-                if (other.bounds.max.y <= bounds.min.y + 0.01f) isGrounded = true;
                 Engine.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = other, controller = this, point = other.transform.position, moveDirection = motion.normalized });
             }
-            return CollisionFlags.None;
         }
     }
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public class ControllerColliderHit
     {
@@ -80,8 +73,6 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public class Rigidbody : Component
     {
         public float mass = 1;
@@ -89,12 +80,10 @@ namespace UnityEngine
         public bool isKinematic;
         public Vector3 velocity;
 
-        /// <summary>A force changes the velocity by force / mass over one fixed step (Force) or at once (Impulse).</summary>
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        /// <summary>A force changes the velocity by force / mass over one fixed step.</summary>
+        public void AddForce(Vector3 force)
         {
-            if (isKinematic) return;
-            float scale = mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? 1 : Time.fixedDeltaTime;
-            velocity += force * scale / (mode == ForceMode.Force || mode == ForceMode.Impulse ? mass : 1);
+            if (!isKinematic) velocity += force * Time.fixedDeltaTime / mass;
         }
         public void MovePosition(Vector3 position) { transform.position = position; }
         internal void Step(float dt)

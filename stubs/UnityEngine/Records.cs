@@ -17,7 +17,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1;
-        public bool playOnAwake;
         float playedAt = float.NegativeInfinity, playLength;
 
         public bool isPlaying { get { return playedAt > float.NegativeInfinity && (loop || Time.unscaledTime < playedAt + playLength); } }
@@ -63,13 +62,11 @@ namespace UnityEngine
         public Texture() { }
         public Texture(string name) { objName = name; }
     }
-    public class Texture2D : Texture { public Texture2D(string name) : base(name) { } }
     public class Sprite : Object
     {
         public Sprite() { }
         public Sprite(string name) { objName = name; }
     }
-    public class Shader : Object { }
 
     public class Material : Object
     {
@@ -84,12 +81,10 @@ namespace UnityEngine
         public Vector3[] vertices = new Vector3[0];
         public Vector3[] normals = new Vector3[0];
         public Color[] colors = new Color[0];
-        public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
         public Mesh() { }
         public Mesh(string name) { objName = name; }
         public int vertexCount { get { return vertices.Length; } }
-        public void RecalculateBounds() { }
     }
 
     public class Renderer : Component
@@ -123,24 +118,17 @@ namespace UnityEngine
             for (int i = 0; i < h; i++) for (int j = 0; j < w; j++) r[i, j] = heights[y + i, x + j];
             return r;
         }
-        public void SetHeights(int x, int y, float[,] values)
-        {
-            heightmapResolution = values.GetLength(0);
-            heights = values;
-        }
     }
     public class Terrain : Behaviour { public TerrainData terrainData; }
 
     public class Canvas : Behaviour { }
-    public class ParticleSystem : Component { public void Play() { } public void Stop() { } }
 
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public class GUIStyleState { public Color textColor = Color.black; }
+    public class GUIStyleState { public Color textColor = new Color(0, 0, 0); }
     [Serializable]
     public class GUIStyle
     {
         public GUIStyleState normal = new GUIStyleState();
-        public int fontSize;
         public FontStyle fontStyle;
     }
 }
@@ -148,40 +136,27 @@ namespace UnityEngine
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public abstract class UnityEventBase
     {
         [NonSerialized] internal List<Delegate> listeners = new List<Delegate>();
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetListenerCount() { return listeners.Count; }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { foreach (UnityAction l in listeners.ToList()) l(); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void Invoke(T0 arg) { foreach (UnityAction<T0> l in listeners.ToList()) l(arg); }
     }
 }
 
 namespace UnityEngine.UI
 {
-    public class Graphic : MonoBehaviour { public Color color = Color.white; }
+    public class Graphic : MonoBehaviour { }
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
     public class Image : Graphic
     {
@@ -194,7 +169,6 @@ namespace UnityEngine.UI
         [Serializable] public class ButtonClickedEvent : Events.UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
-    public class Slider : Selectable { public float value, minValue, maxValue = 1; }
 }
 
 namespace UnityEngine.Advertisements

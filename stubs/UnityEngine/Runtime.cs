@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float time, deltaTime, unscaledTime, unscaledDeltaTime;
         public static float timeScale = 1, fixedDeltaTime = 0.02f;
         public static int frameCount;
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
     }
 
     public enum KeyCode { None, Escape, Space, Return, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
@@ -80,9 +79,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
-        public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public static class Debug
@@ -104,7 +100,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class WaitForEndOfFrame : YieldInstruction { }
 
     public class AsyncOperation : YieldInstruction
     {
