@@ -197,6 +197,17 @@ public static partial class Scenes
         return q;
     }
 
+    /// <summary>An enemy quest that spawns exactly as many enemies as it asks to defeat.</summary>
+    static GamePlay.Quest EnemyQuest(string name, int count, string instruction)
+    {
+        GamePlay.Quest q = Quest(name, GamePlay.QuestType.Enemy, instruction);
+        q.hasEnemies = true;
+        q.totalEnemies = count;
+        q._questSetting.EnemyRangeStart = count;
+        q._questSetting.EnemyRangeEnd = count + 1;
+        return q;
+    }
+
     static GamePlay.Quest Distance(string name, GamePlay.Distance dist, float distance, GameObject from, string instruction, int action = -1)
     {
         GamePlay.Quest q = Quest(name, GamePlay.QuestType.Distance, instruction);
@@ -215,11 +226,7 @@ public static partial class Scenes
         q[0]._questSetting.totalEating = 2;
         q[0].haveCutScene = true;
         q[0].cutScene = ArcherCutScene();
-        q[1] = Quest("Wolves", GamePlay.QuestType.Enemy, "Defeat the wolves.");
-        q[1].hasEnemies = true;
-        q[1].totalEnemies = 2;
-        q[1]._questSetting.EnemyRangeStart = 2;
-        q[1]._questSetting.EnemyRangeEnd = 3;
+        q[1] = EnemyQuest("Wolves", 2, "Defeat the wolves.");
         q[2] = Distance("Escape", GamePlay.Distance.greater, 30, Obj("Den", null, 5, 0, 5), "Run far from the den.");
         q[3] = Distance("Friend", GamePlay.Distance.less, 5, Obj("Meadow", null, 40, 0, 0), "Find your friend in the meadow.", 3);
         q[3].bunnyPos = Obj("BunnyPos3", null, 42, 0, 2).transform;
@@ -236,11 +243,7 @@ public static partial class Scenes
         q[7] = Distance("Waterfall", GamePlay.Distance.less, 5, Obj("Waterfall", null, 30, 0, 30), "Reach the waterfall.", 7);
         q[7].actionWait = 1;
         q[7].actionMessage = "What a view!";
-        q[8] = Quest("Hunters", GamePlay.QuestType.Enemy, "Defeat the wolf.");
-        q[8].hasEnemies = true;
-        q[8].totalEnemies = 1;
-        q[8]._questSetting.EnemyRangeStart = 1;
-        q[8]._questSetting.EnemyRangeEnd = 2;
+        q[8] = EnemyQuest("Hunters", 1, "Defeat the wolf.");
         q[8].haveCutScene = true;
         q[8].cutScene = PreviewCutScene();
         q[9] = Distance("Lake", GamePlay.Distance.less, 5, Obj("Lake", null, -30, 0, 30), "Walk your mate to the lake.", 9);
@@ -255,11 +258,7 @@ public static partial class Scenes
         q[12] = Distance("MateRescue", GamePlay.Distance.less, 5, Obj("MateCageSpot", null, 60, 0, 55), "Free your mate.", 12);
         q[12].deerGfPos = Obj("DeerGfPos12", null, 60, 0, 60).transform;
         q[12].actionMessage = "Run together!";
-        q[13] = Quest("Desert wolves", GamePlay.QuestType.Enemy, "Defeat the desert wolf.");
-        q[13].hasEnemies = true;
-        q[13].totalEnemies = 1;
-        q[13]._questSetting.EnemyRangeStart = 1;
-        q[13]._questSetting.EnemyRangeEnd = 2;
+        q[13] = EnemyQuest("Desert wolves", 1, "Defeat the desert wolf.");
         q[14] = Distance("Crystal", GamePlay.Distance.less, 5, Obj("Crystal", null, 20, 0, 0), "Touch the crystal.", 14);
         q[14].actionWait = 1;
         q[14].actionMessage = "You have magic!";
