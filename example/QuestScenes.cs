@@ -13,9 +13,10 @@ public static partial class Scenes
     public static void QuestWorld()
     {
         Audio();
-        Obj("Music").Add<AudioSource>().clip = new AudioClip("Theme", 120);
-        GameObject.Find("Music").GetComponent<AudioSource>().loop = true;
-        GameObject.Find("Music").GetComponent<AudioSource>().Play();
+        AudioSource music = Obj("Music").Add<AudioSource>();
+        music.clip = new AudioClip("Theme", 120);
+        music.loop = true;
+        music.Play();
         BoxCollider ground = Obj("Terrain").Add<BoxCollider>();
         ground.size = new Vector3(1000, 1, 1000);
         ground.center = new Vector3(0, -0.5f, 0);

@@ -3,5 +3,4 @@ using UnityEngine;
 
 public class bl_MiniMapItem : MonoBehaviour
 {
-    public Sprite Icon;
 }
