@@ -9,10 +9,11 @@ using static Layout;
 /// </summary>
 public static partial class Scenes
 {
-    /// <summary>The sound player every scene has, with the named sounds the scripts play.</summary>
-    static void Audio()
+    /// <summary>The sound player every scene has, with the named sounds the scripts play; the quest worlds have their own music.</summary>
+    static void Audio(bool bgm = true)
     {
-        Obj("BGM").Add<AudioControl>().sound = new[] { Sound("BGM", 0, true, 120) };
+        if (bgm)
+            Obj("BGM").Add<AudioControl>().sound = new[] { Sound("BGM", 0, true, 120) };
         Obj("AudioPlayer").Add<AudioPlayer>().sound = new[] { Sound("ButtonSound", 0.1f), Sound("LevelUp", 1, false, 2), Sound("LevelFail", 1, false, 2), Sound("Explosion", 0.5f) };
         Obj("ConsoliAds").Add<ConsoliAds>();
     }
@@ -41,7 +42,7 @@ public static partial class Scenes
         menu.getBonusPnl = Panel("GetBonusPanel", menuRoot);
         menu.NamePnl = Panel("NamePanel", menuRoot);
         menu.PlayerName = Txt("PlayerName", menu.NamePnl);
-        menu.PlayerNameInApp = Txt("PlayerNameInApp", menuRoot);
+        menu.PlayerNameInApp = Txt("PlayerNameInApp", inApp);
         menu.msg = Txt("Message", menuRoot);
         menu.volumeBtn = Btn("VolumeButton", menu.MainPanel);
         menu.Player2Btn = Btn("Player2Button", menu.ChoosePlayerPnl);

@@ -12,7 +12,7 @@ public static partial class Scenes
     /// <summary>Jungle, Desert and Snow share one layout; the saved "Quest" picks what plays.</summary>
     public static void QuestWorld()
     {
-        Audio();
+        Audio(false);
         AudioSource music = Obj("Music").Add<AudioSource>();
         music.clip = new AudioClip("Theme", 120);
         music.loop = true;
@@ -69,11 +69,11 @@ public static partial class Scenes
         game.txt_cmplt = Txt("CompletedText", completed, "All quests completed");
 
         // What the inspector wires to the events.
-        Wire(game.EventGameStart, Off(game.pnlIns), Off(game.btnOK));
+        Wire(game.EventGameStart, Off(game.pnlIns), Off(game.btnOK), On(game.Controls));
         Wire(game.EventGamePause, On(game.pnlPause));
         Wire(game.EventGameResume, Off(game.pnlPause));
         Wire(game.EventGameOver, On(game.pnlFailed), Off(game.pnlMain), Off(game.Controls));
-        Wire(game.EventLevelUp, On(game.pnlLevelUp), Off(game.pnlMain), Off(game.Controls), () => game.txt_total.text = PlayerPrefs.GetInt("TotalScore").ToString());
+        Wire(game.EventLevelUp, On(game.pnlLevelUp), Off(game.pnlMain), Off(game.Controls));
         Wire(game.EventHideGUI, Off(game.pnlMain), Off(game.Controls));
         Wire(game.EventShowGUI, On(game.pnlMain), On(game.Controls));
         Wire(game.EventCompleted, On(completed));

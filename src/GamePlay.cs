@@ -334,8 +334,8 @@ public class GamePlay : MonoBehaviour
     }
     void Update()
     {
-        // isGameStop is what keeps a finished quest from completing again. ILevelUp sets it before
-        // its first yield, so the next frame returns here.
+        // ILevelUp sets isGameStop before its first yield; IsComplete keeps a finished quest
+        // from completing again once Resume clears it.
         if (!players[pId] || isGameStop)
             return;
         // Game Type for Distance
@@ -378,7 +378,7 @@ public class GamePlay : MonoBehaviour
                 LevelUP(7f);
             }
         }
-        else if (quests[_questNo]._questType == QuestType.Enemy && _countEnemies >= quests[_questNo].totalEnemies)
+        else if (quests[_questNo]._questType == QuestType.Enemy && _countEnemies >= quests[_questNo].totalEnemies && !IsComplete)
         {
             print("Quest Complete");
             IsComplete = true;

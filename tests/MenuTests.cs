@@ -63,6 +63,7 @@ public class MenuTests : Play
         Assert.Equal("Bambi", PlayerPrefs.GetString("PlayerName"));
         Assert.Equal(1, PlayerPrefs.GetInt("Started"));
         Assert.True(Active("InApp"));
+        Assert.True(Active("PlayerNameInApp"));
         Do("click MainMenu.triggerAudio");
         Assert.Equal(0, AudioListener.volume);
         Assert.Equal("VolumeOff", Find("VolumeButton").GetComponent<Image>().sprite.name);

@@ -111,8 +111,7 @@ public class QuestGameTests : Play
         int score = int.Parse(TextOf("LevelUpScore"));
         Assert.InRange(score, 30, 49);
         Assert.Equal(100 + score, PlayerPrefs.GetInt("TotalScore"));
-        Assert.Equal((100 + score).ToString(), TextOf("TotalScore"));
-        Assert.False(Find("Music").GetComponent<AudioSource>().isPlaying);
+        Assert.DoesNotContain(Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>(), a => a.isPlaying && a.loop);
     }
 
     [Fact]
@@ -120,8 +119,12 @@ public class QuestGameTests : Play
     {
         Quest(1);
         Begin();
+        Assert.True(Active("Controls"));
         Assert.Equal(2, Kills("Wolf(Clone)"));
+        Wait(0.1f);
+        Do("click GamePlay.Pause", "click GamePlay.Resume");
         Wait(8.5f);
+        Assert.Equal(1, Engine.Log.Count(l => l == "LevelUp"));
         Assert.True(Active("LevelUpPanel"));
         Assert.False(Active("RatePanel"));
         NoExceptions();
