@@ -24,10 +24,14 @@ public class CameraShake : MonoBehaviour
         }
     }
 
-    void Update()
+    // Start runs after every Awake, so the resting place is the one the scene has settled on.
+    void Start()
     {
         originalPos = camTransform.localPosition;
+    }
 
+    void Update()
+    {
         if (shakeDuration > 0)
         {
             camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;

@@ -90,9 +90,7 @@ public class EverywhereTests : Play
         Assert.NotEqual(start, shake.transform.localPosition);
         Wait(0.5f);
         Assert.Equal(0, shake.shakeDuration);
-        Vector3 rest = shake.transform.localPosition;
-        Wait(0.2f);
-        Assert.Equal(rest, shake.transform.localPosition);
+        Assert.Equal(start, shake.transform.localPosition);
         NoExceptions();
     }
 
