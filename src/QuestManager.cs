@@ -158,7 +158,7 @@ public class QuestManager : MonoBehaviour {
 			QuestEndPanel.SetActive (true);
 			currentScore += 1000;
 			currentQuest = 0;
-			scoreOnSuccess.text=(PlayerPrefs.GetInt("Score")+currentScore).ToString ();
+			GameEndScore.text=(PlayerPrefs.GetInt("Score")+currentScore).ToString ();
 			Screen.lockCursor = false;
 		} else {
 			SuccessPanel.SetActive (true);
@@ -234,9 +234,9 @@ public class QuestManager : MonoBehaviour {
 		//health and manainitialise
 		status = Player.GetComponent<StatusC> ();
 
-		// First play seeds saved HP and MP from the prefab maximums; later quests set the maximums
-		// from storage, which grow after each quest.
-		if (currentQuest == 0 && PlayerPrefs.GetInt ("Started") == 0) {
+		// Until HP and MP are saved, they are seeded from the prefab maximums; after that the
+		// maximums come from storage, which grow after each quest.
+		if (!PlayerPrefs.HasKey ("HP")) {
 			PlayerPrefs.SetInt("HP",status.maxHealth);
 			PlayerPrefs.SetInt("MP",status.maxMana);
 			PlayerPrefs.SetInt("Started",1);

@@ -36,6 +36,7 @@ public class OldQuestTests : Play
     [Fact]
     public void LoadQuestTypesTheObjectiveAndSeedsHealthOnce()
     {
+        PlayerPrefs.SetInt("Started", 1);
         PlayerPrefs.SetInt("setTexture", 1);
         QuestManager qm = Level(1);
         Assert.False(One<PropsDestroyer>().enabled);
@@ -117,7 +118,7 @@ public class OldQuestTests : Play
         Wait(4.2f);
         Assert.True(Active("QuestEndPanel"));
         Assert.False(Active("SuccessPanel"));
-        Assert.Equal("1000", TextOf("SuccessScore"));
+        Assert.Equal("1000", TextOf("GameEndScore"));
     }
 
     [Fact]
