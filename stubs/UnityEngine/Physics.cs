@@ -50,7 +50,7 @@ namespace UnityEngine
             transform.position += motion;
             foreach (var other in Physics.Colliders().Where(c => c != this && !c.isTrigger && c.gameObject != gameObject && bounds.Intersects(c.bounds)).ToList())
             {
-                Engine.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = other, controller = this, point = other.transform.position, moveDirection = motion.normalized });
+                Engine.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = other });
             }
         }
     }
@@ -58,11 +58,8 @@ namespace UnityEngine
     public class ControllerColliderHit
     {
         public Collider collider;
-        public CharacterController controller;
-        public Vector3 point, moveDirection;
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public class Collision
@@ -70,7 +67,6 @@ namespace UnityEngine
         public Collider collider;
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public class Rigidbody : Component
@@ -100,7 +96,6 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform { get { return collider ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
     }
 
     public static class Physics

@@ -101,11 +101,7 @@ namespace UnityEngine
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
-    public class MeshFilter : Component
-    {
-        public Mesh sharedMesh;
-        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
-    }
+    public class MeshFilter : Component { public Mesh sharedMesh; }
 
     public class TerrainData : Object
     {
@@ -164,11 +160,7 @@ namespace UnityEngine.UI
         public float fillAmount = 1;
     }
     public class Selectable : MonoBehaviour { public bool interactable = true; }
-    public class Button : Selectable
-    {
-        [Serializable] public class ButtonClickedEvent : Events.UnityEvent { }
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
-    }
+    public class Button : Selectable { }
 }
 
 namespace UnityEngine.Advertisements
