@@ -87,7 +87,9 @@ public class InAppPurchase : MonoBehaviour
         _totalScore = PlayerPrefs.GetInt("TotalScore");
         Text_Cash.text = _totalScore.ToString();
 
-        if (skinIAP)
+        // The price shown is that of the item Buy_Yes would buy. The flags are read here as well,
+        // since the fields below still hold last frame's items.
+        if (PlayerPrefs.GetInt(antlers[_antlerIndex].item.name) != 0 || skinIAP && PlayerPrefs.GetInt(skins[_skinIndex].mat.name) == 0)
         {
             Text_Price.text = skins[_skinIndex].skinPrice.ToString();
         }
@@ -129,7 +131,8 @@ public class InAppPurchase : MonoBehaviour
 
 
     /// <summary>
-    /// Chooses which list Next, Prev, Buy_Yes and the price label act on.
+    /// Chooses which list Next and Prev act on. Buy_Yes and the price label take this list's item
+    /// unless it is already owned.
     /// </summary>
     public void SkinOrAntler(bool isSkinSelected)
     {
@@ -215,14 +218,19 @@ public class InAppPurchase : MonoBehaviour
         PlaySound();
         _totalScore = PlayerPrefs.GetInt("TotalScore");
 
-        if (skinIAP)
+        // Buy also shows when only the other tab's item is unowned, and then that item is bought.
+        if (isAntlerPurchased != 0 || skinIAP && _isSkinPurchased == 0)
         {
             // The price is taken from the total just read above, then the item's flag is set to 1.
-            PlayerPrefs.SetInt("TotalScore", _totalScore - skins[_skinIndex].skinPrice);
-            PlayerPrefs.SetInt(skins[_skinIndex].mat.name, 1);
+            // A total below the price buys nothing.
+            if (_totalScore >= skins[_skinIndex].skinPrice)
+            {
+                PlayerPrefs.SetInt("TotalScore", _totalScore - skins[_skinIndex].skinPrice);
+                PlayerPrefs.SetInt(skins[_skinIndex].mat.name, 1);
+            }
 
         }
-        else
+        else if (_totalScore >= antlers[_antlerIndex].antlerPrice)
         {
             PlayerPrefs.SetInt("TotalScore", _totalScore - antlers[_antlerIndex].antlerPrice);
             PlayerPrefs.SetInt(antlers[_antlerIndex].item.name, 1);

@@ -98,6 +98,22 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void BuyTakesTheUnownedItemOnlyWhenTheCoinsCoverIt()
+    {
+        PlayerPrefs.SetInt("TotalScore", 1000);
+        OpenShop();
+        Do("click InAppPurchase.SkinOrAntler False", "click InAppPurchase.Next", "click InAppPurchase.SkinOrAntler True");
+        Assert.Equal("800", TextOf("PriceText"));
+        Do("click InAppPurchase.Buy", "click InAppPurchase.Buy_Yes");
+        Assert.Equal(200, PlayerPrefs.GetInt("TotalScore"));
+        Assert.Equal(1, PlayerPrefs.GetInt("AntlerBranched"));
+        Do("click InAppPurchase.Next", "click InAppPurchase.Buy", "click InAppPurchase.Buy_Yes");
+        Assert.Equal(200, PlayerPrefs.GetInt("TotalScore"));
+        Assert.Equal(0, PlayerPrefs.GetInt("SkinWhite"));
+        Assert.True(Active("BuyButton"));
+    }
+
+    [Fact]
     public void NextAndPrevWrapThroughSkinsAndAntlers()
     {
         OpenShop();
