@@ -374,7 +374,9 @@ public class QuestManager : MonoBehaviour {
 		// Failed stays true until the failure panel has shown, so a goal met during this delay
 		// cannot count as success.
 		Failed = true;
-		mapPnl.SetActive (false);
+		if (mapPnl) {
+			mapPnl.SetActive (false);
+		}
 		GameBtns.SetActive (false);
 		QuestPanel.SetActive (false);
 		StartCoroutine (stay (2.5f));

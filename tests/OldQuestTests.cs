@@ -137,6 +137,11 @@ public class OldQuestTests : Play
         Do("click QuestManager.RetryQuest");
         Assert.Equal("GamePlayQuest", Engine.ActiveSceneName);
         Assert.Equal(1, Time.timeScale);
+        qm = Start(1);
+        qm.mapPnl = null;
+        Find("Player").GetComponent<StatusC>().OnDamage(500);
+        Wait(2.6f);
+        Assert.True(Active("FailurePanel"));
     }
 
     [Fact]
