@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 
 /// <summary>
 /// Plays sounds by name from the sound list. Each play creates a new child GameObject with its own
-/// AudioSource.
+/// AudioSource, removed when a sound that does not loop has played through.
 /// </summary>
 public class AudioControl : MonoBehaviour {
 
@@ -53,6 +53,8 @@ public class AudioControl : MonoBehaviour {
 					source.loop=snd.loop;
                     source.volume = snd.volume;
 					source.Play();
+					if (!snd.loop && clip)
+						Destroy (gb, clip.length);
 
 					snd.lastTimePlayed=Time.time;
 
@@ -86,6 +88,8 @@ public class AudioControl : MonoBehaviour {
                     source.loop = snd.loop;
                     source.volume=snd.volume;
                     source.Play();
+                    if (!snd.loop && clip)
+                        Destroy(gb, clip.length);
 
                     snd.lastTimePlayed = Time.time;
                 }

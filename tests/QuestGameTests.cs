@@ -181,11 +181,12 @@ public class QuestGameTests : Play
         Quest(1);
         Begin();
         Find("Fawn").GetComponent<StatusC>().OnDamage(1000);
-        Wait(2.5f);
+        Wait(1);
+        Assert.Contains(Find("AudioPlayer").GetComponentsInChildren<AudioSource>(), s => s.clip.name == "LevelFail");
+        Wait(1.5f);
         Assert.True(Active("FailedPanel"));
         Assert.Equal("0", TextOf("FailedScore"));
         Assert.True(GamePlay.ins.IsGameStop);
-        Assert.Contains(Find("AudioPlayer").GetComponentsInChildren<AudioSource>(), s => s.clip.name == "LevelFail");
     }
 
     [Fact]
