@@ -30,7 +30,7 @@ public class HealthBar1 : MonoBehaviour
             _currentHealth = GetComponent<StatusC>().health;
             // Eases the fill toward health/max. _maxHealth is a float, so 50/100 gives 0.5 rather
             // than 0.
-            _healthSlider.fillAmount = Mathf.Lerp(_healthSlider.fillAmount, _currentHealth / _maxHealth, 2.5f * Time.fixedDeltaTime);
+            _healthSlider.fillAmount = Mathf.Lerp(_healthSlider.fillAmount, _currentHealth / _maxHealth, 2.5f * Time.deltaTime);
         }
     }
 }

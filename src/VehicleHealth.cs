@@ -49,7 +49,7 @@ public class VehicleHealth : MonoBehaviour
                 if (source)
                     source.Play();
 
-                if (QM.currentQuest == 10 || QM.currentQuest == 19 && PointingTarget)
+                if ((QM.currentQuest == 10 || QM.currentQuest == 19) && PointingTarget)
                 {
                     Destroy(PointingTarget, 5f);
                     QM.objectDestroyed += 1;

@@ -21,7 +21,8 @@ public class VehicleMovement : MonoBehaviour
             step = 1;
             begin = true;
 
-            print(wayPoints[step].name);
+            if (step < wayPoints.Length)
+                print(wayPoints[step].name);
         }
         if (GetComponent<Rigidbody>())
             rb = GetComponent<Rigidbody>();
