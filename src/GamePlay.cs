@@ -278,17 +278,17 @@ public class GamePlay : MonoBehaviour
         // Setting other Characters
         if (quests[_questNo].bunnyPos)
         {
-            var bunny_arr = quests[_questNo].isBunnyAlly ? bunnyAlly : bunnyFrnd;
-            bunny_arr.SetActive(true);
-            bunny_arr.transform.position = quests[_questNo].bunnyPos.position;
-            bunny_arr.transform.rotation = quests[_questNo].bunnyPos.rotation;
+            var bunny = quests[_questNo].isBunnyAlly ? bunnyAlly : bunnyFrnd;
+            bunny.SetActive(true);
+            bunny.transform.position = quests[_questNo].bunnyPos.position;
+            bunny.transform.rotation = quests[_questNo].bunnyPos.rotation;
         }
         if (quests[_questNo].deerGfPos)
         {
-            var deer_arr = quests[_questNo].isDeerGfAlly ? deerGfMate : deerGf;
-            deer_arr.SetActive(true);
-            deer_arr.transform.position = quests[_questNo].deerGfPos.position;
-            deer_arr.transform.rotation = quests[_questNo].deerGfPos.rotation;
+            var deer = quests[_questNo].isDeerGfAlly ? deerGfMate : deerGf;
+            deer.SetActive(true);
+            deer.transform.position = quests[_questNo].deerGfPos.position;
+            deer.transform.rotation = quests[_questNo].deerGfPos.rotation;
         }
         #endregion
 
@@ -763,15 +763,15 @@ public class GamePlay : MonoBehaviour
     /// </summary>
     public int[] UniqueRandomNumbers(int min, int limit)
     {
-        int[] arrayW = new int[limit];
+        int[] numbers = new int[limit];
         for (int i = 0; i < limit; i++)
         {
             // r can equal i, and then the slot just written is overwritten with min+i.
             int r = Random.Range(0, i + 1);
-            arrayW[i] = arrayW[r];
-            arrayW[r] = min + i;
+            numbers[i] = numbers[r];
+            numbers[r] = min + i;
         }
-        return arrayW;
+        return numbers;
     }
     #endregion
 }

@@ -72,12 +72,12 @@ public class GamePlayQuest : MonoBehaviour
     }
     IEnumerator ActiveAlly()
     {
-        foreach (GameObject Akru in Ally)
+        foreach (GameObject ally in Ally)
         {
-            Akru.SetActive(true);
+            ally.SetActive(true);
             // Each ally is placed 5 units back along world Z from its master. The next ally
             // follows 2 seconds later.
-            Akru.transform.position = Akru.GetComponent<AIfriendC>().master.transform.position - new Vector3(0, 0, 5);
+            ally.transform.position = ally.GetComponent<AIfriendC>().master.transform.position - new Vector3(0, 0, 5);
             yield return new WaitForSeconds(2);
         }
     }
