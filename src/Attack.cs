@@ -33,7 +33,7 @@ public class Attack : MonoBehaviour
 				// on.
 				AttackBtn.GetComponent<TouchButton>().pressBinding.enabled=false;
 				waitForAttack=false;
-				Transform attack1 = Instantiate (attackPrefab, attackPoint.transform.position,	attackPoint.transform.rotation)as Transform;
+				Transform attack1 = Instantiate (attackPrefab, attackPoint.transform.position,	attackPoint.transform.rotation);
                 attack1.GetComponent<BulletStatusC>().Setting(4, 3, "Player", gameObject);
 
 				// The sound is skipped while this AudioSource is already playing, so attack sounds
@@ -49,7 +49,7 @@ public class Attack : MonoBehaviour
 
             specialAttackButton.GetComponent<TouchButton>().pressBinding.enabled = false;
             waitForAttack = false;
-            Transform special= Instantiate(specialAttackPrefab, attackPoint.transform.position, attackPoint.transform.rotation) as Transform;
+            Transform special= Instantiate(specialAttackPrefab, attackPoint.transform.position, attackPoint.transform.rotation);
             special.GetComponent<BulletStatusC>().Setting(4, 3, "Player", gameObject);
 
 

@@ -45,7 +45,7 @@ public class EnemySpawnerScript : MonoBehaviour
             Vector3 spawnPoint = DetectGround(Player.transform.position + new Vector3(x, 20, z));
             int r = Random.Range(0, enemyToSpawn[0].Enemies.Length);
             yield return new WaitForSeconds(enemyToSpawn[0].delay);
-            GameObject Spawn = Instantiate(enemyToSpawn[0].Enemies[r], spawnPoint, enemyToSpawn[0].Enemies[r].transform.rotation) as GameObject;
+            Instantiate(enemyToSpawn[0].Enemies[r], spawnPoint, enemyToSpawn[0].Enemies[r].transform.rotation);
             i++;
         }
     }

@@ -490,8 +490,7 @@ public class GamePlay : MonoBehaviour
 
         yield return new WaitForSeconds(1.5f);
         // A failure adds the quest score with no bonus.
-        int score = _questScore ;
-        PlayerPrefs.SetInt("TotalScore", score + _totalScore);
+        PlayerPrefs.SetInt("TotalScore", _questScore + _totalScore);
 
         // Show Text
         txt_LvlFail.text = _questScore.ToString();
@@ -729,7 +728,7 @@ public class GamePlay : MonoBehaviour
         {
             for (int i = 0; i < totalPos; i++)
             {
-                GameObject foods = Instantiate(foodZones[Random.Range(0, foodZones.Length)], poses[spawnPos[i]].position, poses[spawnPos[i]].rotation) as GameObject;
+                GameObject foods = Instantiate(foodZones[Random.Range(0, foodZones.Length)], poses[spawnPos[i]].position, poses[spawnPos[i]].rotation);
                 foods.SetActive(true);
                 foods.transform.parent = Pooled.transform;
                 // Food markers show on the minimap only when food is the quest goal.
@@ -752,7 +751,7 @@ public class GamePlay : MonoBehaviour
         int[] spawnPos = UniqueRandomNumbers(min, totalPos);
         for (int i = 0; i < totalPos; i++)
         {
-            GameObject enemy = Instantiate(enemies[Random.Range(0, enemies.Length)], poses[spawnPos[i]].position, poses[spawnPos[i]].rotation) as GameObject;
+            GameObject enemy = Instantiate(enemies[Random.Range(0, enemies.Length)], poses[spawnPos[i]].position, poses[spawnPos[i]].rotation);
             enemy.SetActive(true);
             enemy.transform.parent = Pooled.transform;
         }

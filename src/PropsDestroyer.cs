@@ -20,7 +20,7 @@ public class PropsDestroyer : MonoBehaviour {
 		}
 		//add score of dears throofies orbs
 		if (popUp) {
-			Transform popUpLife=Instantiate(popUp.transform,transform.position,transform.rotation) as Transform;
+			Transform popUpLife=Instantiate(popUp.transform,transform.position,transform.rotation);
 			popUpLife.GetComponent<DamagePopupC>().damage="+"+Gain;
 			popUpLife.GetComponent<DamagePopupC>().fontStyle.normal.textColor=Color.green;
 		}
